@@ -9,9 +9,6 @@ namespace Dalmevo.ManualDataEntry.Controllers
         public ActionResult Index(string token)
         {
             var userProfileService = new UserProfileService();
-            // Request.Params merges query string, form, cookies and server variables, and its
-            // value replaces whatever model binding put in the parameter.
-            token = Request.Params["token"];
             if (token != null)
             {
                var userProfile= userProfileService.GetUserProfile(token);               

@@ -1,5 +1,6 @@
 using Dalmevo.ManualDataEntry.Models;
 using System;
+using System.Configuration;
 using System.Net.Http;
 using System.Web.Script.Serialization;
 
@@ -11,13 +12,12 @@ namespace Dalmevo.ManualDataEntry.Services
         {
             using (var client = new HttpClient())
             {
-                client.BaseAddress = new Uri("https://profile-service.example");
-                // The token is appended unescaped to the query string, and .Result blocks the
-                // calling thread until the response arrives; the status code is never checked.
-                HttpResponseMessage response = client.GetAsync("/ws/userProfile?token=" + token).Result;
+                client.BaseAddress = new Uri(ConfigurationManager.AppSettings["ProfileServiceUrl"] ?? "https://profile-service.example");
+                // .Result blocks the calling thread until the response arrives.
+                HttpResponseMessage response = client.GetAsync("/ws/userProfile?token=" + Uri.EscapeDataString(token)).Result;
+                response.EnsureSuccessStatusCode();
                 var message = response.Content.ReadAsStringAsync().Result;
                 var serializer = new JavaScriptSerializer();
-                // The response body is parsed as UserProfile JSON whatever the response status.
                 var profile = (UserProfile)serializer.Deserialize(message, typeof(UserProfile));
                 return profile;
             }

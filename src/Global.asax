@@ -1,0 +1,1 @@
+<%@ Application Inherits="Dalmevo.ManualDataEntry.MvcApplication" %>

@@ -1,0 +1,7 @@
+namespace Dalmevo.ManualDataEntry.Models
+{
+    public class UserProfile
+    {
+        public string username { get; set; }
+    }
+}
