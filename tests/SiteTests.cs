@@ -31,6 +31,11 @@ namespace Dalmevo.ManualDataEntry.Tests
             return _client.PostAsync(url, new FormUrlEncodedContent(fields)).Result.Content.ReadAsStringAsync().Result;
         }
 
+        private string SignIn(string userName, string password, string register)
+        {
+            return Post("/Account/Login", new Dictionary<string, string> { ["userName"] = userName, ["password"] = password, ["register"] = register });
+        }
+
         [Fact]
         public void TokenEntryIsKeptForTheSession()
         {
@@ -67,6 +72,34 @@ namespace Dalmevo.ManualDataEntry.Tests
         {
             Assert.Equal("/Token", Get("/Forms/Form2").Headers.Location.ToString());
             Assert.Contains("Error submiting form", Post("/Forms/Form2", new KeyValuePair<string, string>[0]));
+        }
+    
+        [Fact]
+        public void DiagnosesNeedASignedInUser()
+        {
+            Assert.Contains("/Account/Login", Get("/Diagnoses").Headers.Location.ToString());
+            var userName = "u" + Guid.NewGuid().ToString("N");
+            SignIn(userName, "secret1", "true");
+            Assert.Contains("<h1>Diagnoses</h1>", Page("/Diagnoses"));
+            Assert.Contains("Wrong user name or password", SignIn(userName, "secret2", "false"));
+        }
+
+        [Fact]
+        public void DiagnosesAreCreatedEditedAndDeletedForTheirAuthorOnly()
+        {
+            SignIn("u" + Guid.NewGuid().ToString("N"), "secret1", "true");
+            Post("/Diagnoses/Create", new Dictionary<string, string> { ["Name"] = "Flu" });
+            Post("/Diagnoses/Create", new Dictionary<string, string> { ["Name"] = "Cold" });
+            var numbers = Regex.Matches(Page("/Diagnoses"), "number=(\\d+)").Select(m => m.Groups[1].Value).Distinct().ToList();
+            Post("/Diagnoses/Edit?number=" + numbers[0], new Dictionary<string, string> { ["Name"] = "Influenza" });
+            Post("/Diagnoses/Delete?number=" + numbers[1], new Dictionary<string, string>());
+            var page = Page("/Diagnoses");
+            Assert.Equal(2, Regex.Matches(page, "<td>\\d+/\\d+/\\d+ ").Count);
+            Assert.Contains("<td>Influenza</td>", page);
+            Assert.DoesNotContain("Cold", page);
+            var other = new SiteTests();
+            other.SignIn("u" + Guid.NewGuid().ToString("N"), "secret1", "true");
+            Assert.DoesNotContain("Influenza", other.Page("/Diagnoses"));
         }
     }
 }
