@@ -12,7 +12,7 @@ namespace Dalmevo.ManualDataEntry.Controllers
             if (token != null)
             {
                var userProfile= userProfileService.GetUserProfile(token);               
-                ViewBag.DalmevoUser = userProfile.username;
+                ViewBag.DalmevoUser = userProfile?.username;
                 
             }
 

@@ -41,6 +41,10 @@ namespace Dalmevo.ManualDataEntry.Controllers
         {
             var userId = User.Identity.GetUserId();
             var diagonsis = _db.Diagnoses.SingleOrDefault(m => m.Author == userId && m.Number == number);
+            if (diagonsis == null)
+            {
+                return HttpNotFound();
+            }
             return PartialView(diagonsis);
         }
 
@@ -50,6 +54,10 @@ namespace Dalmevo.ManualDataEntry.Controllers
             var userId = User.Identity.GetUserId();
             var result = _db.Diagnoses
                 .SingleOrDefault(m => m.Author == userId && m.Number == number);
+            if (result == null)
+            {
+                return HttpNotFound();
+            }
             diagnosis.Author = result.Author;
             diagnosis.Number = number;
             diagnosis.CreateDate = result.CreateDate;
@@ -65,6 +73,10 @@ namespace Dalmevo.ManualDataEntry.Controllers
         {
             var userId = User.Identity.GetUserId();
             var result = _db.Diagnoses.SingleOrDefault(m => m.Author == userId && m.Number == number);
+            if (result == null)
+            {
+                return HttpNotFound();
+            }
             _db.Diagnoses.Remove(result);
             _db.SaveChanges();
             return RedirectToAction("Index");

@@ -33,5 +33,15 @@ namespace Dalmevo.ManualDataEntry.Controllers
 
             return RedirectToAction("Index", "Home");
         }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+            {
+                _db.Dispose();
+            }
+
+            base.Dispose(disposing);
+        }
     }
 }

@@ -15,7 +15,10 @@ namespace Dalmevo.ManualDataEntry.Services
                 client.BaseAddress = new Uri(ConfigurationManager.AppSettings["ProfileServiceUrl"] ?? "https://profile-service.example");
                 // .Result blocks the calling thread until the response arrives.
                 HttpResponseMessage response = client.GetAsync("/ws/userProfile?token=" + Uri.EscapeDataString(token)).Result;
-                response.EnsureSuccessStatusCode();
+                if (!response.IsSuccessStatusCode)
+                {
+                    return null;
+                }
                 var message = response.Content.ReadAsStringAsync().Result;
                 var serializer = new JavaScriptSerializer();
                 var profile = (UserProfile)serializer.Deserialize(message, typeof(UserProfile));
