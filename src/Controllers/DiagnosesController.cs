@@ -40,12 +40,12 @@ namespace Dalmevo.ManualDataEntry.Controllers
         public ActionResult Edit(int number)
         {
             var userId = User.Identity.GetUserId();
-            var diagonsis = _db.Diagnoses.SingleOrDefault(m => m.Author == userId && m.Number == number);
-            if (diagonsis == null)
+            var diagnosis = _db.Diagnoses.SingleOrDefault(m => m.Author == userId && m.Number == number);
+            if (diagnosis == null)
             {
                 return HttpNotFound();
             }
-            return PartialView(diagonsis);
+            return PartialView(diagnosis);
         }
 
         [HttpPost]
