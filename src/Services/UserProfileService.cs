@@ -21,8 +21,7 @@ namespace Dalmevo.ManualDataEntry.Services
                 }
                 var message = response.Content.ReadAsStringAsync().Result;
                 var serializer = new JavaScriptSerializer();
-                var profile = (UserProfile)serializer.Deserialize(message, typeof(UserProfile));
-                return profile;
+                return serializer.Deserialize<UserProfile>(message);
             }
         }
     }
